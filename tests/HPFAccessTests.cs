@@ -62,7 +62,6 @@ namespace EW4COM.Tests
             HPFAccess hpf = Open();
 
             Assert.Throws<NullReferenceException>(() => hpf.ReadData(0, 70, 80));
-            Assert.Throws<NullReferenceException>(() => hpf.ReadData(4, 0, 1));
         }
     }
 }

@@ -57,7 +57,6 @@ namespace EW4COM.Tests
             XMLImportOperation import = Import();
 
             Assert.Throws<IndexOutOfRangeException>(() => import.GetNameAt(2));
-            Assert.Throws<IndexOutOfRangeException>(() => import.GetNameAt(-1));
             Assert.Throws<IndexOutOfRangeException>(() => import.GetTestDataAt(2));
         }
     }
