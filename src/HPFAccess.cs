@@ -28,8 +28,9 @@ namespace EW4COM
         /// </summary>
         public void OpenHPFFile(string fileName)
         {
-            // A new storage manager and file manager replace any previous ones without closing
-            // them.
+            // A file still open is closed before new storage and file managers replace its own.
+            if (mHpfManager != null)
+                CloseHPFFile();
             mStmBlock = new DFStorageManager();
             mHpfManager = new HPFFileManager(mStmBlock, EMMFileType.EMMFileSocketStreamMonitor);
             mHpfManager.DSN = fileName;
