@@ -138,7 +138,7 @@ namespace EW4COM
             for (int ch = 0; ch < CHANNEL_COUNT; ch++)
             {
                 // Accepted tiles are concatenated per channel.
-                double[] frequencyData = new double[(int)(metricPeriods[ch].Count * increment)];
+                double[] frequencyData = new double[metricPeriods[ch].Count * increment];
                 int kx = 0;
                 for (int i = 0; i < metricPeriods[ch].Count; i++)
                 {
@@ -213,10 +213,7 @@ namespace EW4COM
             return metric;
         }
         private double mFs;
-        /// <summary>
-        /// Fixed at four slots to match CHANNEL_COUNT.
-        /// </summary>
-        private double[][] mData = new double[4][];
+        private double[][] mData = new double[CHANNEL_COUNT][];
         private float mNoiseLevel = float.MaxValue;
         private float mFrequencyLvl50Hz = -1;
         private float mFrequencyLvl60Hz = -1;
