@@ -139,11 +139,11 @@ namespace EW4COM
             {
                 // Accepted tiles are concatenated per channel.
                 double[] frequencyData = new double[metricPeriods[ch].Count * increment];
-                int kx = 0;
+                int offset = 0;
                 for (int i = 0; i < metricPeriods[ch].Count; i++)
                 {
-                    Array.Copy(mData[ch], (long)metricPeriods[ch][i], frequencyData, kx, increment);
-                    kx += increment;
+                    Array.Copy(mData[ch], (long)metricPeriods[ch][i], frequencyData, offset, increment);
+                    offset += increment;
                 }
 
                 float[] frequencyDataFloat = new float[frequencyData.Length];
@@ -159,22 +159,22 @@ namespace EW4COM
             mFrequencyLvl60Hz /= CHANNEL_COUNT;
 
          
-            Boolean retValue1 = true;
+            Boolean retValue = true;
 
             if (mEmgContamination)
-                retValue1 = false;
+                retValue = false;
 
             // The noise limit tightens from 4.8e-6 to 3e-6 when SNR is 3 or less.
             if ((mNoiseLevel > 0.0000048 && mSNR > 3) || (mNoiseLevel > 0.000003 && mSNR <= 3))
-                retValue1 = false;
+                retValue = false;
 
             if (Math.Max(mFrequencyLvl50Hz, mFrequencyLvl60Hz) > 0.00000000000018)
-                retValue1 = false;
+                retValue = false;
 
             if (mSNR <= 2)
-                retValue1 = false;
+                retValue = false;
 
-            return retValue1;
+            return retValue;
         }
 
         /// <summary>
